@@ -9,7 +9,7 @@ namespace MyControlsNew
     /// <summary>
     /// Page事件参数
     /// </summary>
-    public class PageEventArgs : EventArgs
+    public partial class PageEventArgs : EventArgs
     {
         private object _value = 0;
 
@@ -18,12 +18,6 @@ namespace MyControlsNew
             get { return this._value; }
         }
 
-
-        public PageEventArgs(int pageIndex)
-            : base()
-        {
-            _value = pageIndex;
-        }
     }
 
 

@@ -6,7 +6,7 @@ namespace MyControlsNew
     /// <summary>
     /// 页代码改變事件
     /// </summary>
-    public class PageEventArgs : EventArgs
+    public partial class PageEventArgs : EventArgs
     {
         private int _newPageIndex;
 
@@ -17,6 +17,7 @@ namespace MyControlsNew
         public PageEventArgs(int newPageIndex)
         {
             this._newPageIndex = newPageIndex;
+            this._value = newPageIndex;
         }
 
         /// <summary>
