@@ -909,6 +909,8 @@ namespace MyControlsNew
         {
             base.Clear();
             _autoRedirectTo = null;
+            _hasError = false;
+            _hasException = false;
         }
 
         protected override void OnInsertComplete(int index, Object value)

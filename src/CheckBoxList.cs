@@ -15,11 +15,16 @@ namespace MyControlsNew
         {
             get
             {
-                return this.Text;
+                object objLabel = this.ViewState["Label"];
+                if (null != objLabel)
+                {
+                    return (string)objLabel;
+                }
+                return string.Empty;
             }
             set
             {
-                this.Text = value;
+                this.ViewState["Label"] = value;
             }
         }
 

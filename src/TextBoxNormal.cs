@@ -125,27 +125,27 @@ namespace MyControlsNew
                     break;
                 case ValidDataType.Int:
                     ResultCode = MsgType.E1010;
-                    regText = @"(-)?(\d+)";
+                    regText = @"^(-)?(\d+)$";
                     break;
                 case ValidDataType.IntPostive:
                     ResultCode = MsgType.E1011;
-                    regText = @"([1-9]{1}\d*)";
+                    regText = @"^([1-9]{1}\d*)$";
                     break;
                 case ValidDataType.IntZeroPostive:
                     ResultCode = MsgType.E1012;
-                    regText = @"(\d+)";
+                    regText = @"^(\d+)$";
                     break;
                 case ValidDataType.Float:
                     ResultCode = MsgType.E1013;
-                    regText = @"(-)?(\d+)(((\.)(\d)+))?";
+                    regText = @"^(-)?(\d+)(((\.)(\d)+))?$";
                     break;
                 case ValidDataType.FloatPostive:
                     ResultCode = MsgType.E1014;
-                    regText = @"(\d+)(((\.)(\d)+))?";
+                    regText = @"^(\d+)(((\.)(\d)+))?$";
                     break;
                 case ValidDataType.FloatZeroPostive:
                     ResultCode = MsgType.E1015;
-                    regText = @"(\d+)(((\.)(\d)+))?";
+                    regText = @"^(\d+)(((\.)(\d)+))?$";
                     break;
                 case ValidDataType.Url:
                     ResultCode = MsgType.E1005;
@@ -153,23 +153,27 @@ namespace MyControlsNew
                     break;
                 case ValidDataType.Mail:
                     ResultCode = MsgType.E1005;
-                    regText = @"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*";
+                    regText = @"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
+                    break;
+                case ValidDataType.ChineseChars:
+                    ResultCode = MsgType.E1005;
+                    regText = @"^[\u4e00-\u9fa5]+$";
                     break;
                 case ValidDataType.EnglishChars:
                     ResultCode = MsgType.E1016;
-                    regText = @"[a-zA-Z]*";
+                    regText = @"^[a-zA-Z]*$";
                     break;
                 case ValidDataType.EngNum:
                     ResultCode = MsgType.E1017;
-                    regText = @"[a-zA-Z0-9]*";
+                    regText = @"^[a-zA-Z0-9]*$";
                     break;
                 case ValidDataType.EngNumUnerline:
                     ResultCode = MsgType.E1018;
-                    regText = @"[a-zA-Z0-9_]*";
+                    regText = @"^[a-zA-Z0-9_]*$";
                     break;
                 case ValidDataType.PhoneNumber:
                     ResultCode = MsgType.E1005;
-                    regText = @"(86)?(-)?(0\d{2,3})?(-)?(\d{7,8})(-)?(\d{1,5})?";
+                    regText = @"^(86)?(-)?(0\d{2,3})?(-)?(\d{7,8})(-)?(\d{1,5})?$";
                     break;
                 case ValidDataType.MobileNumber:
                     ResultCode = MsgType.E1005;
@@ -177,7 +181,7 @@ namespace MyControlsNew
                     break;
                 case ValidDataType.PostalCode:
                     ResultCode = MsgType.E1005;
-                    regText = @"\d{6}";
+                    regText = @"^\d{6}$";
                     break;
                 case ValidDataType.Custom:
                     ResultCode = MsgType.E1005;
