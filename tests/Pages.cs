@@ -159,7 +159,10 @@ namespace MyControlsNew.Tests
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            pager.ItemCount = int.Parse(Request.QueryString["count"]);
+            if (!IsPostBack)
+            {
+                pager.ItemCount = int.Parse(Request.QueryString["count"]);
+            }
         }
     }
 
