@@ -143,13 +143,20 @@ namespace MyControlsNew.Tests
         }
 
         /// <summary>
+        /// Types the text into the pager's jump box and clicks its button.
+        /// </summary>
+        private static string Jump(string html, string text)
+        {
+            string box = Regex.Match(html, "<input type=\"text\" name=\"(pager\\$ctl\\d+)\"").Groups[1].Value;
+            return Site.Post("PagerPage.aspx?count=95", html, "__EVENTTARGET=" + PagerLink(html, "确定"), box + "=" + text);
+        }
+
+        /// <summary>
         /// A pager over 95 items at the given zero-based page, reached through its jump box.
         /// </summary>
         private static string PagerAt(int page)
         {
-            string html = Site.Get("PagerPage.aspx?count=95");
-            string box = Regex.Match(html, "<input type=\"text\" name=\"(pager\\$ctl\\d+)\"").Groups[1].Value;
-            return Site.Post("PagerPage.aspx?count=95", html, "__EVENTTARGET=" + PagerLink(html, "确定"), box + "=" + (page + 1));
+            return Jump(Site.Get("PagerPage.aspx?count=95"), (page + 1).ToString());
         }
 
         [Theory]
@@ -176,9 +183,8 @@ namespace MyControlsNew.Tests
                 Assert.Contains("<a class=\"aspNetDisabled disable\">" + command + "</a>", html);
                 return;
             }
-            string box = Regex.Match(html, "<input type=\"text\" name=\"(pager\\$ctl\\d+)\"").Groups[1].Value;
             html = target == ""
-                ? Site.Post("PagerPage.aspx?count=95", html, "__EVENTTARGET=" + PagerLink(html, "确定"), box + "=" + command)
+                ? Jump(html, command)
                 : Site.Post("PagerPage.aspx?count=95", html, "__EVENTTARGET=" + target);
             Assert.StartsWith(log, html);
         }

@@ -21,10 +21,7 @@ namespace DataProvider
         /// </summary>
         public IDbCommand CreateCommand(string sql)
         {
-            if (this._connection.State == ConnectionState.Closed)
-            {
-                this._connection.Open();
-            }
+            this.Open();
             IDbCommand command = this._connection.CreateCommand();
             command.CommandText = sql;
             command.Transaction = this._transaction;
@@ -33,10 +30,7 @@ namespace DataProvider
 
         public void BeginTransaction()
         {
-            if (this._connection.State == ConnectionState.Closed)
-            {
-                this._connection.Open();
-            }
+            this.Open();
             this._transaction = this._connection.BeginTransaction();
         }
 
@@ -50,6 +44,17 @@ namespace DataProvider
         {
             this._transaction.Rollback();
             this._transaction = null;
+        }
+
+        /// <summary>
+        /// 连接关闭时打开。
+        /// </summary>
+        private void Open()
+        {
+            if (this._connection.State == ConnectionState.Closed)
+            {
+                this._connection.Open();
+            }
         }
 
         public void DisposeObject()
