@@ -271,9 +271,10 @@ namespace MyControlsNew
         {
             // 数据查询时间
             TimeSpan tsProcess = DateTime.Now - this._processStartTime;
-            ProcessTime = tsProcess.Milliseconds.ToString();
+            ProcessTime = ((long)tsProcess.TotalMilliseconds).ToString();
             base.OnPreRender(e);
             this.BindMessages();
+            this.BindShowDialogMessage();
         }
 
         private void BindMessages()
@@ -915,7 +916,7 @@ namespace MyControlsNew
 
         protected override void OnInsertComplete(int index, Object value)
         {
-            if (_hasError || _hasException)
+            if (_hasException || (_hasError && ((ExecuteResult)value).Type != ExecuteResultType.Exception))
             {
                 return;
             }

@@ -26,7 +26,7 @@ namespace MyControlsNew
             get
             {
                 string url = this.ViewState["Url"] as string;
-                return (url == null) ? "&nbsp;" : url;
+                return (url == null) ? string.Empty : url;
             }
             set
             {
@@ -62,9 +62,10 @@ namespace MyControlsNew
             get
             {
                 string Url = this.ViewState["LastUrl"] as string;
-                if (string.IsNullOrEmpty(Url) || !Url.Equals(this.Page.Request.UrlReferrer.AbsoluteUri))
+                Uri referrer = this.Page.Request.UrlReferrer;
+                if (referrer != null && (string.IsNullOrEmpty(Url) || !Url.Equals(referrer.AbsoluteUri)))
                 {
-                    Url = this.Page.Request.UrlReferrer.AbsoluteUri;
+                    Url = referrer.AbsoluteUri;
                     this.ViewState["LastUrl"] = Url;
                 }
                 return Url;

@@ -84,11 +84,11 @@ namespace MyControlsNew
                 }
                 else if (c is HtmlImage)
                 {
-                    ((HtmlImage)c).Disabled = false;
+                    ((HtmlImage)c).Disabled = true;
                 }
                 else if (c is HtmlButton)
                 {
-                    ((HtmlButton)c).Disabled = false;
+                    ((HtmlButton)c).Disabled = true;
                 }
                 else if (c is LinkButton)
                 {

@@ -163,7 +163,7 @@ namespace MyControlsNew
             // With the placeholder, index 0 becomes -1 and counts as empty, while the first real
             // item, index 1, becomes 0 and passes.
             int index = SelectedIndex;
-            if (AutoGenerateBlankOption)
+            if (AutoGenerateBlankOption && Items.Count > 0 && Items[0].Text == BLANK_OPTION)
             {
                 index--;
             }

@@ -434,7 +434,7 @@ namespace MyControlsNew
             {
                 _spanCenter.Controls.Clear();
 
-                if (PageIndex > PageCount)
+                if (PageIndex >= PageCount)
                 {
                     throw new ArgumentOutOfRangeException("PageIndex越界。");
                 }

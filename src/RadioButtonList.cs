@@ -31,7 +31,6 @@ namespace MyControlsNew
             set
             {
                 ViewState["Label"] = value;
-                Text = value;
             }
         }
 

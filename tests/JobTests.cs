@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Xunit;
 
@@ -16,7 +17,7 @@ namespace MyControlsNew.Tests
         public const string Link = "__EVENTTARGET=link";
         public const string Image = "image.x=1&image.y=1";
 
-        private static readonly string[] Valid = { "name=Alice", "date=2026-12-18", "city=Beijing", "sex=M", "hobby$0=Music", "tags=A", "note=hi" };
+        private static readonly string[] Valid = { "name=Alice", "date=2026-12-18", "city=Beijing", "sex=M", "hobby$0=Music", "tags=A", "note=hi", "size=S" };
 
         /// <summary>
         /// Posts EntryPage with valid input, where each change replaces the field of its name ("name" alone drops it).
@@ -58,6 +59,7 @@ namespace MyControlsNew.Tests
         [Fact]
         public void Job2_CheckRunsOnSubmitBeforeClick()
         {
+            Assert.Contains("<input id=\"sex_0\" type=\"radio\" name=\"sex\" value=\"M\" />", Site.Get("EntryPage.aspx"));
             Assert.StartsWith("checkall;begin;click;", Entry("", Save));
 
             string failed = Entry("", Save, "name");
@@ -90,6 +92,9 @@ namespace MyControlsNew.Tests
             DateTime now = DateTime.Now;
             string log = Path.Combine(WebHost.SiteDir, "Error", now.Year.ToString(), now.Month.ToString(), "Error " + now.Day + ".log");
             Assert.Contains("load failed", File.ReadAllText(log));
+
+            html = Entry("?prerender=1", Save, "name");
+            Assert.Contains("Message.aspx:<li>[ E_1001 ] - Name是必须输入项</li><li>[ E_1107 ] - 操作异常。异常信息为：System.InvalidOperationException: prerender failed", html);
         }
 
         [Fact]
@@ -146,7 +151,8 @@ namespace MyControlsNew.Tests
         {
             Assert.Contains("onclick=\"redirectTo_(&#39;Next.aspx&#39;);return false;\"", Site.Get("EntryPage.aspx"));
             Assert.Contains("onclick=\"redirectTo_(Next.aspx);return false;\"", Site.Get("EntryPage.aspx?noquote=1"));
-            Assert.StartsWith("http://localhost/Referrer.aspx;", Site.Get("EntryPage.aspx?last=1"));
+            Assert.StartsWith("http://localhost/Referrer.aspx;", Site.Post("EntryPage.aspx?last=1", null));
+            Assert.StartsWith(";", Site.Get("EntryPage.aspx?last=1"));
         }
 
         [Fact]
@@ -161,11 +167,15 @@ namespace MyControlsNew.Tests
             list.Items.Add("b");
             list.SelectedIndex = 1;
             Button button = new Button();
+            HtmlImage img = new HtmlImage();
+            HtmlButton htmlButton = new HtmlButton();
             inner.Controls.Add(text);
             inner.Controls.Add(hidden);
             root.Controls.Add(inner);
             root.Controls.Add(list);
             root.Controls.Add(button);
+            root.Controls.Add(img);
+            root.Controls.Add(htmlButton);
 
             ControlStatus.ClearInputText(root);
             Assert.Equal("", text.Text);
@@ -175,6 +185,7 @@ namespace MyControlsNew.Tests
             Assert.Equal(0, list.SelectedIndex);
             ControlStatus.SetStatusFalse(root);
             Assert.False(text.Enabled || list.Enabled || button.Enabled);
+            Assert.True(img.Disabled && htmlButton.Disabled);
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace MyControlsNew.Tests
         public CheckBoxList hobby = new CheckBoxList { ID = "hobby", Label = "Hobby", IsRequired = true };
         public ListBox tags = new ListBox { ID = "tags", Label = "Tags", IsShowLabel = true, IsRequired = true };
         public TextArea note = new TextArea { ID = "note", Label = "Note", MaxLength = 5 };
+        public DropDownList size = new DropDownList { ID = "size", Label = "Size", IsRequired = true };
         public ButtonNormal save = new ButtonNormal { ID = "save", Text = "Save", WithTransaction = true };
         public LinkButtonNormal link = new LinkButtonNormal { ID = "link", Text = "Link", WithTransaction = true };
         public ImageButtonNormal image = new ImageButtonNormal { ID = "image", WithTransaction = true };
@@ -67,8 +68,8 @@ namespace MyControlsNew.Tests
             name.ValidDataType = (ValidDataType)Enum.Parse(typeof(ValidDataType), Q("type") ?? "Never");
             name.ValidExpressionCustom = Q("custom");
             go.AppendQuotationMark = Q("noquote") == null;
-            sex.Items.Add("M");
-            sex.Items.Add("F");
+            size.Items.Add("S");
+            size.Items.Add("L");
             hobby.Items.Add("Music");
             hobby.Items.Add("Sports");
             tags.Items.Add("A");
@@ -83,7 +84,7 @@ namespace MyControlsNew.Tests
             link.ClickError += delegate { WebHost.Log.Append("clickerror;"); };
             image.ClickError += delegate { WebHost.Log.Append("clickerror;"); };
             HtmlForm form = new HtmlForm { ID = "form1" };
-            foreach (Control control in new Control[] { msg, name, date, city, sex, hobby, tags, note, save, link, image, go })
+            foreach (Control control in new Control[] { msg, name, date, city, sex, hobby, tags, note, size, save, link, image, go })
             {
                 form.Controls.Add(control);
             }
@@ -104,6 +105,16 @@ namespace MyControlsNew.Tests
             {
                 city.DataSource = new[] { "Beijing", "Tokyo" };
                 city.DataBind();
+                sex.DataSource = new[] { "M", "F" };
+                sex.DataBind();
+            }
+        }
+
+        protected void Page_PreRender(object sender, EventArgs e)
+        {
+            if (IsPostBack && Q("prerender") != null)
+            {
+                throw new InvalidOperationException("prerender failed");
             }
         }
 

@@ -31,7 +31,7 @@ namespace MyControlsNew.Tests
     }
 
     /// <summary>
-    /// A request with a form body; SimpleWorkerRequest alone only does GET.
+    /// A request with a form body and a referrer; SimpleWorkerRequest alone only does GET, here with no referrer.
     /// </summary>
     class PostWorkerRequest : SimpleWorkerRequest
     {
@@ -51,7 +51,7 @@ namespace MyControlsNew.Tests
         {
             if (_body != null && index == HeaderContentType) return "application/x-www-form-urlencoded";
             if (_body != null && index == HeaderContentLength) return _body.Length.ToString();
-            if (index == HeaderReferer) return "http://localhost/Referrer.aspx";
+            if (_body != null && index == HeaderReferer) return "http://localhost/Referrer.aspx";
             return base.GetKnownRequestHeader(index);
         }
     }
