@@ -916,12 +916,12 @@ namespace MyControlsNew
 
         protected override void OnInsertComplete(int index, Object value)
         {
-            if (_hasException || (_hasError && ((ExecuteResult)value).Type != ExecuteResultType.Exception))
+            ExecuteResult val = (ExecuteResult)value;
+
+            if (_hasException || (_hasError && val.Type != ExecuteResultType.Exception))
             {
                 return;
             }
-
-            ExecuteResult val = (ExecuteResult)value;
 
             switch (val.Type)
             {
