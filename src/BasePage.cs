@@ -637,15 +637,15 @@ namespace MyControlsNew
         /// <returns>消息</returns>    
         public static string GetMessage(string resultCode, params object[] args)
         {
-            string strRsult = string.Empty;
-            if (string.IsNullOrEmpty(resultCode)) return strRsult;
+            string strResult = string.Empty;
+            if (string.IsNullOrEmpty(resultCode)) return strResult;
 
             Type type = typeof(MsgType);
             FieldInfo fieldInfo = type.GetField(resultCode, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
-            strRsult = fieldInfo.GetValue(Message).ToString();
+            strResult = fieldInfo.GetValue(Message).ToString();
             // 格式化结果
-            strRsult = string.Format(strRsult, args);
-            return strRsult;
+            strResult = string.Format(strResult, args);
+            return strResult;
         }
 
         /// <summary>
