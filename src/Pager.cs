@@ -48,7 +48,7 @@ namespace MyControlsNew
         /// Every button shares the command name PageIndexChanging; the argument picks the action,
         /// and numbered links use Page and carry their target in their own text.
         /// </summary>
-        private const string COMM_ARG_FISRT = "First";
+        private const string COMM_ARG_FIRST = "First";
         private const string COMM_ARG_PREV = "Prev";
         private const string COMM_ARG_NEXT = "Next";
         private const string COMM_ARG_LAST = "Last";
@@ -114,7 +114,7 @@ namespace MyControlsNew
             // 首页
             _linkFirst = new LinkButton();
             _linkFirst.CommandName = COMM_NAME_PAGING;
-            _linkFirst.CommandArgument = COMM_ARG_FISRT;
+            _linkFirst.CommandArgument = COMM_ARG_FIRST;
             _linkFirst.Text = TEXT_FIRST;
 
             // 上一页
@@ -204,7 +204,7 @@ namespace MyControlsNew
             int pageIndex = -1;
             switch ((string)e.CommandArgument)
             {
-                case COMM_ARG_FISRT:
+                case COMM_ARG_FIRST:
                     pageIndex = 0;
                     break;
                 case COMM_ARG_PREV:
