@@ -476,10 +476,10 @@ namespace MyControlsNew
                     if (PageIndex + 1 > half)
                     {
                         //中间
-                        Label _lblBreak2 = new Label();
-                        _lblBreak2.CssClass = "pageBreak";
-                        _lblBreak2.Text = "...";
-                        _spanCenter.Controls.Add(_lblBreak2);
+                        Label lblBreak2 = new Label();
+                        lblBreak2.CssClass = "pageBreak";
+                        lblBreak2.Text = "...";
+                        _spanCenter.Controls.Add(lblBreak2);
 
                         // The window starts half - 1 pages before the current one: PageIndex 5
                         // (page 6) gives i = 6 - 4 = 2, so pages 3 to 9 show with page 6 fourth.
