@@ -131,10 +131,10 @@ namespace MyControlsNew
                     // Execute BaseClass Function
                     base.OnClick(e);
                 }
-                catch (System.Threading.ThreadAbortException exTT)
+                catch (System.Threading.ThreadAbortException exAbort)
                 {
                     throw new CodingException(
-                        string.Format("{0}异常。更新数据结束之后，禁止使用Response.Redirect方法跳转页面", exTT.Message), CodingExceptionType.Wrong);
+                        string.Format("{0}异常。更新数据结束之后，禁止使用Response.Redirect方法跳转页面", exAbort.Message), CodingExceptionType.Wrong);
                 }
                 catch (Exception exMain)
                 {
