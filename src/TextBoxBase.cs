@@ -163,8 +163,8 @@ namespace MyControlsNew
             //检查文本框中字节是否大于极限长度
             if (this.MaxLength > 0)
             {
-                byte[] tt = System.Text.Encoding.UTF8.GetBytes(this.Text);
-                if (tt.Length > (this.MaxLength))
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(this.Text);
+                if (bytes.Length > (this.MaxLength))
                 {
                     (this.Page as BasePage).InternalExecuteResults.AddError(MsgType.E1006, this.Label, this.MaxLength);
                     return false;
