@@ -43,11 +43,11 @@ namespace MyControlsNew
             return string.Format(log, 
                     this._dbCommand == null ? string.Empty : this._dbCommand.CommandText,
                     this.Message,
-                    GetCodingExceptionType(this._type),
+                    GetDatabaseExceptionType(this._type),
                     this.StackTrace, br);
         }
 
-        private string GetCodingExceptionType(DatabaseExceptionType t)
+        private string GetDatabaseExceptionType(DatabaseExceptionType t)
         {
             switch (t)
             {
