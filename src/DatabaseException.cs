@@ -35,8 +35,7 @@ namespace MyControlsNew
         /// <returns></returns>
         public override string ToString()
         {
-            string br = string.Empty;
-            br = "<br/>";
+            string br = "<br/>";
 
             string log = "发生了数据库操作异常。详细信息如下：{4}操作的SQL - {0}{4}异常信息 - {1}{4}异常类型 - {2}{4}发生场所 - {3}{4}"
                 ;
