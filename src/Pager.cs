@@ -412,8 +412,7 @@ namespace MyControlsNew
                 }
                 else
                 {
-                    bool n = (bool)o;
-                    return n;
+                    return (bool)o;
                 }
             }
             set { ViewState["IsShowPageNum"] = value; }
