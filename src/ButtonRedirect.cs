@@ -61,14 +61,14 @@ namespace MyControlsNew
         {
             get
             {
-                string Url = this.ViewState["LastUrl"] as string;
+                string url = this.ViewState["LastUrl"] as string;
                 Uri referrer = this.Page.Request.UrlReferrer;
-                if (referrer != null && (string.IsNullOrEmpty(Url) || !Url.Equals(referrer.AbsoluteUri)))
+                if (referrer != null && (string.IsNullOrEmpty(url) || !url.Equals(referrer.AbsoluteUri)))
                 {
-                    Url = referrer.AbsoluteUri;
-                    this.ViewState["LastUrl"] = Url;
+                    url = referrer.AbsoluteUri;
+                    this.ViewState["LastUrl"] = url;
                 }
-                return Url;
+                return url;
             }
         }
 
